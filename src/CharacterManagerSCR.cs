@@ -143,6 +143,7 @@ public class CharacterManagerSCR : MonoBehaviour {
             // 生成していない個数を確認して残りを生成する。例：Units=3 & NetworkUnits =1
 
             if ( setting.m_UnitStatus.count > 1 ) {
+                byte networkID = setting.m_NetworkID;
                 // The first unit already exists, so j starts at 1; with count 3 this spawns two
                 // more.
                 for (int i = setting.m_UnitStatus.count, j = 1 /*1unit作っている*/; j < i; j++ )
@@ -150,7 +151,7 @@ public class CharacterManagerSCR : MonoBehaviour {
                     // ネットワーク上での生成
                     newChar = PhotonNetwork.Instantiate("Prefabs/Character/Alpaca" + createID, m_CreateTargetTrans.position, Quaternion.identity, 0);
                     setting = newChar.GetComponent<StatusSCR>();
-                    setting.m_NetworkID = m_PlayerManagerSCR.m_NetworkID;
+                    setting.m_NetworkID = networkID;
                     setting.m_UnitStatus.id = createID;
                     // Extra units get count 0 so they are never treated as a squad leader that
                     // spawns more.

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Every member is empty; the class holds no state.
+/// The gem window; its buy button buys gems through the Purchaser.
 /// </summary>
 public class ImageGemWindowSCR : MonoBehaviour {
+    public Purchaser m_Purchaser;
     public ImageGemWindowSCR() {
     }
 	void Start () {
@@ -13,5 +14,6 @@ public class ImageGemWindowSCR : MonoBehaviour {
 	}
 
     public void _ButtonBuyGem(){
+        m_Purchaser.BuyConsumable();
     }
 }
