@@ -81,6 +81,16 @@ public sealed class Host : IDisposable
 
 	void Print(string line) { Console.WriteLine(line); }
 
+	static string ImageText(Image image) { return "[" + image.sprite.name + "]" + (image.color == Color.white ? "" : " " + image.color); }
+
+	/// <summary>An object's name with its parent's, or its path below root.</summary>
+	static string Path(GameObject go, GameObject root = null)
+	{
+		Transform parent = go.transform.parent;
+		if (root != null) return go == root || parent == null ? go.name : Path(parent.gameObject, root) + "/" + go.name;
+		return parent == null ? go.name : parent.name + "/" + go.name;
+	}
+
 	void AfterFrame()
 	{
 		if (m_Rival != null && !m_RivalInMain && ActiveScene == "_Main" && GameObject.Find("Player0") != null)
@@ -97,12 +107,22 @@ public sealed class Host : IDisposable
 			RectTransform rect = go.GetComponent<RectTransform>();
 			if (rect != null && (go.name.Contains("Bar") || go.name.Contains("Gauge")))
 				Show(rect, go.name + " width " + rect.sizeDelta.x.ToString("0.#", CultureInfo.InvariantCulture));
+			if (rect != null && go.name == "Content")
+				Show(rect, go.name + " y " + rect.anchoredPosition.y.ToString("0", CultureInfo.InvariantCulture));
+			Image image = go.GetComponent<Image>();
+			if (image != null && image.sprite != null) Show(image, Path(go) + " " + ImageText(image));
+			Slider slider = go.GetComponent<Slider>();
+			if (slider != null) Show(slider, go.name + " " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
 		}
 	}
 
 	void Show(Component c, string value)
 	{
-		if (m_Shown.TryGetValue(c, out var last) && (last.value == value || Time.realtimeSinceStartup - last.at < 0.2f)) return;
+		if (m_Shown.TryGetValue(c, out var last) ? last.value == value || Time.realtimeSinceStartup - last.at < 0.2f : value.EndsWith("\"\""))
+		{
+			if (!m_Shown.ContainsKey(c)) m_Shown[c] = (value, Time.realtimeSinceStartup);
+			return;
+		}
 		m_Shown[c] = (value, Time.realtimeSinceStartup);
 		Print("[screen] " + value);
 	}
@@ -189,8 +209,12 @@ public sealed class Host : IDisposable
 	{
 		GameObject root = GameObject.Find(name);
 		if (root == null) { Print("? no active object " + name); return; }
-		foreach (Text t in root.GetComponentsInChildren<Text>())
-			if (t.enabled) Print("[show] " + t.name + " \"" + t.text.Replace("\n", "\\n") + "\" " + t.color);
+		foreach (Component c in root.GetComponentsInChildren<Component>())
+		{
+			if (c is Text t && t.enabled) Print("[show] " + Path(t.gameObject, root) + " \"" + t.text.Replace("\n", "\\n") + "\" " + t.color);
+			if (c is Image i && i.sprite != null) Print("[show] " + Path(i.gameObject, root) + " " + ImageText(i));
+			if (c is Slider s) Print("[show] " + Path(s.gameObject, root) + " " + s.value.ToString("0.00", CultureInfo.InvariantCulture));
+		}
 	}
 
 	void Drag(float dx, float dy, float seconds)

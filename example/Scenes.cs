@@ -27,6 +27,11 @@ public static partial class Scenes
 	}
 
 	// ---- helpers -------------------------------------------------------------------------------
+	/// <summary>A scene's fixed label in the player's language.</summary>
+	static string L(string japanese, string english)
+	{
+		return Application.systemLanguage == SystemLanguage.Japanese ? japanese : english;
+	}
 	static GameObject Obj(string name, GameObject parent = null, bool active = true)
 	{
 		GameObject go = new GameObject(name);

@@ -13,12 +13,14 @@ public class DeckIconSCR : MonoBehaviour {
 	public ButtonInfoSCR m_ButtonInfoSCR;
 	public Image m_BackImage;
 	public Image m_UnitImage;
+	public Animator m_AnimatorIcon;			// UnitIDでユニットの絵
 	public bool m_IsDeck;					// Deckのスロットか
 	public int m_ListID;					// 持っていないユニットは-1
 	public int m_UnitID;
 
 	public void _SetID(int listID, int unitID) {
 		m_UnitID = unitID;
+		m_AnimatorIcon.SetInteger("UnitID", unitID);
 		m_ListID = -1;
 		foreach (UsersUnitStatusSCR.UsersUnitStatus users in UsersUnitStatusSCR.Instance.m_UsersUnitStatusList) {
 			if (users.unit_id == unitID) m_ListID = listID;

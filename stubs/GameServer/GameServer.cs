@@ -2,6 +2,7 @@
 // GET /<api>/... with the file <data>/<api>.json, or {"status":"error"} when there is none, and prints
 // every request line. It applies no game rule: each answer is the file as it stands.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -14,6 +15,9 @@ public sealed class GameServer : IDisposable
 	readonly string m_DataDir;
 	public string BaseUrl { get; private set; }
 	public bool PrintRequests = true;
+	readonly List<string> m_Requests = new List<string>();
+	/// <summary>Every request line so far (path and query).</summary>
+	public string[] Requests { get { lock (m_Requests) return m_Requests.ToArray(); } }
 
 	/// <summary>The sample game beside the stand-ins.</summary>
 	public static string SampleData { get { return Path.Combine(AppContext.BaseDirectory, "server-data"); } }
@@ -39,6 +43,7 @@ public sealed class GameServer : IDisposable
 			try { ctx = await m_Listener.GetContextAsync(); } catch (Exception) { return; }
 			string path = ctx.Request.Url.AbsolutePath.Trim('/');
 			string api = path.Split('/')[0];
+			lock (m_Requests) m_Requests.Add(ctx.Request.Url.PathAndQuery);
 			if (PrintRequests) Console.WriteLine("[server] GET " + ctx.Request.Url.PathAndQuery);
 			string file = Path.Combine(m_DataDir, api + ".json");
 			string body = api.Length > 0 && File.Exists(file) ? File.ReadAllText(file) : "{\"status\":\"error\"}";

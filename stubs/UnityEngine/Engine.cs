@@ -272,6 +272,27 @@ namespace UnityEngine
 			return go;
 		}
 
+		/// <summary>As Unity's serializer does: public and [SerializeField] lists, arrays, strings and
+		/// serializable classes left null get an empty value.</summary>
+		internal static void InitSerialized(object target)
+		{
+			for (Type t = target.GetType(); t != null && !s_EngineBases.Contains(t); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.GetValue(target) != null || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.IsInitOnly) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(target, "");
+					else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+					else if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+					{
+						object value = Activator.CreateInstance(ft);
+						InitSerialized(value);
+						f.SetValue(target, value);
+					}
+				}
+		}
+
 		static readonly Type[] s_EngineBases = { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform) };
 
 		static void RemapFields(object target, Type type, Dictionary<object, object> map)

@@ -90,6 +90,7 @@ namespace UnityEngine
 				return c;
 			}
 			c.m_GameObject = this;
+			Engine.InitSerialized(c);
 			m_Components.Add(c);
 			Engine.AwakeIfReady(this);
 			return c;
