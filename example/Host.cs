@@ -29,6 +29,10 @@ public sealed class Host : IDisposable
 		PrintScreen = paced;
 		Engine.Reset();
 		PhotonNetwork.Reset();
+		// a fresh start of the player: what the scripts' static fields held from a last run is gone
+		foreach (Type type in typeof(Purchaser).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly && (f.FieldType.IsInterface || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType))) f.SetValue(null, null);
 		PlayerPrefs.Reload();
 		EventSystem.current.pointerOverUI = false;
 		Engine.finishRequests = !paced;

@@ -53,6 +53,12 @@ public sealed class Game : IDisposable
 		File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), pattern, replacement));
 	}
 
+	/// <summary>The text of a child below an active object.</summary>
+	public static UnityEngine.UI.Text Text(string parent, string child)
+	{
+		return Host.Find(parent).transform.FindChild(child).GetComponent<UnityEngine.UI.Text>();
+	}
+
 	public void Write(string api, string json) { File.WriteAllText(Path.Combine(Data, api + ".json"), json); }
 
 	public void Dispose()
