@@ -67,3 +67,27 @@ public sealed class Game : IDisposable
 		try { Directory.Delete(Data, true); } catch (IOException) { }
 	}
 }
+
+public static class Battles
+{
+	/// <summary>From the lobby through matching, with nobody to play, into the CPU battle, opening over.</summary>
+	public static Host Cpu(this Game game)
+	{
+		Host host = game.Lobby();
+		host.Command("tap LobbySceneManager _SceneJump _Matching");
+		Assert.True(host.WaitUntil(() => Host.ActiveScene == "_CPU", 20f));
+		Assert.True(host.WaitUntil(() => !Host.Find<MainSceneManagerSCR>("MainSceneManager").m_IsStop, 10f));
+		return host;
+	}
+
+	public static StatusSCR[] Units()
+	{
+		return Host.Find("Characters").GetComponentsInChildren<StatusSCR>();
+	}
+
+	/// <summary>The CPU gets no deck, so it never spawns.</summary>
+	public static void QuietCpu(this Game game)
+	{
+		game.Edit("battle_cpu_match", "\"units\": \\[[^\\]]*\\]", "\"units\": []");
+	}
+}
