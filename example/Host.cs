@@ -192,9 +192,12 @@ public sealed class Host : IDisposable
 		if (button != null && !button.interactable) { Print("[tap] " + go.name + " is not interactable"); Frame(); return; }
 		foreach (Component c in go.GetComponentsInChildren<Component>().Where(c => c.gameObject == go))
 		{
-			MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+			string[] words = arg == null ? new string[0] : arg.Split(' ');
+			MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == Math.Min(words.Length, Math.Max(1, x.GetParameters().Length)));
 			if (m == null) continue;
-			object[] args = arg == null ? null : new object[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+			// the last words go to the later parameters, the rest to the first ("_SetMessage Good game true")
+			ParameterInfo[] ps = m.GetParameters();
+			object[] args = ps.Select((p, i) => Convert.ChangeType(i == 0 ? string.Join(" ", words.Take(words.Length - ps.Length + 1)) : words[words.Length - ps.Length + i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
 			m.Invoke(c, args);
 			Frame();
 			return;
