@@ -115,6 +115,10 @@ public sealed class Host : IDisposable
 				Show(rect, go.name + " y " + rect.anchoredPosition.y.ToString("0", CultureInfo.InvariantCulture));
 			Image image = go.GetComponent<Image>();
 			if (image != null && image.sprite != null) Show(image, Path(go) + " " + ImageText(image));
+			Camera camera = go.GetComponent<Camera>();
+			if (camera != null)
+				Show(camera, string.Format(CultureInfo.InvariantCulture, "camera at ({0:0.00}, {1:0.00}, {2:0.0}) turned {3:0} fov {4:0.0}",
+					camera.transform.position.x, camera.transform.position.y, camera.transform.position.z, camera.transform.eulerAngles.y, camera.fieldOfView));
 			Slider slider = go.GetComponent<Slider>();
 			if (slider != null) Show(slider, go.name + " " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
 		}
@@ -170,8 +174,8 @@ public sealed class Host : IDisposable
 		}
 	}
 
-	/// <summary>What a Button's onClick does: the public method of that name on a component of the
-	/// active object; object names may hold spaces ("Card (0)").</summary>
+	/// <summary>What a Button's onClick does: the public method of that name on the components of the
+	/// active object (a reset button calls both camera resets); object names may hold spaces ("Card (0)").</summary>
 	void Tap(string[] w)
 	{
 		for (int split = w.Length - 1; split >= 2; split--)
@@ -190,6 +194,7 @@ public sealed class Host : IDisposable
 	{
 		Button button = go.GetComponent<Button>();
 		if (button != null && !button.interactable) { Print("[tap] " + go.name + " is not interactable"); Frame(); return; }
+		bool found = false;
 		foreach (Component c in go.GetComponentsInChildren<Component>().Where(c => c.gameObject == go))
 		{
 			string[] words = arg == null ? new string[0] : arg.Split(' ');
@@ -199,10 +204,10 @@ public sealed class Host : IDisposable
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = ps.Select((p, i) => Convert.ChangeType(i == 0 ? string.Join(" ", words.Take(words.Length - ps.Length + 1)) : words[words.Length - ps.Length + i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
 			m.Invoke(c, args);
-			Frame();
-			return;
+			found = true;
 		}
-		Print("? " + go.name + " has no " + method);
+		if (found) Frame();
+		else Print("? " + go.name + " has no " + method);
 	}
 
 	public void Tap(string objectName, string method, string arg = null)
@@ -241,7 +246,7 @@ public sealed class Host : IDisposable
 	void Pinch(float distance, float seconds)
 	{
 		int frames = Math.Max(2, (int)(seconds / FrameTime));
-		float half = distance / 2 / frames, x0 = 300, x1 = 340;
+		float half = distance / 2 / frames, x0 = 120, x1 = 520;
 		for (int i = 0; i <= frames; i++)
 		{
 			float d = i == 0 ? 0 : half;

@@ -87,6 +87,24 @@ public class BattleTests
 	}
 }
 
+public class OwnBattleTests
+{
+	[Fact]
+	public void TheOwnSceneFightsACpuThatMirrorsTheDeck()
+	{
+		using Game game = new Game();
+		game.QuietCpu();
+		Host host = game.Cpu();
+		host.Command("load _Own");
+		Assert.Equal("_Own", Host.ActiveScene);
+		host.Frame();
+		Assert.Equal("アルパカ太郎CPU", Host.TextOf("TextName1"));
+		CPUManagerSCR cpu = Host.Find<CPUManagerSCR>("CPUManager");
+		Assert.Equal(new[] { 1, 2, 3, 4 }, cpu.m_UnitStatusCPUList.ConvertAll(u => u.id));
+		Assert.Equal(330, cpu.m_UnitStatusCPUList[0].hp);			// the player's own level-2 unit
+	}
+}
+
 public class CombatRuleTests
 {
 	static StatusSCR Spawn(Host host, int deckButton)
