@@ -48,7 +48,7 @@ namespace UnityEngine
 			else if (parent != null) gameObject.m_Scene = null;
 			m_Parent = parent;
 			if (parent != null) parent.m_Children.Add(this);
-			else gameObject.m_Scene = Engine.ActiveSceneData;
+			else gameObject.m_Scene = Engine.s_BuildScene ?? Engine.ActiveSceneData;
 			if (worldPositionStays) { position = pos; eulerAngles = euler; }
 		}
 		public Transform FindChild(string name)
