@@ -33,7 +33,6 @@ namespace UnityEngine
 		public int GetInteger(string name) { return m_Ints.TryGetValue(name, out int i) ? i : 0; }
 		public void SetInteger(string name, int value) { m_Ints[name] = value; }
 		public void SetTrigger(string name) { m_Triggers.Add(name); }
-		public void ResetTrigger(string name) { m_Triggers.Remove(name); }
 		/// <summary>Host surface: true once for a set trigger, which is then cleared.</summary>
 		public bool ConsumeTrigger(string name) { return m_Triggers.Remove(name); }
 

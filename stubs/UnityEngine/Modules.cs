@@ -119,9 +119,7 @@ namespace UnityEngine
 		public static void Reload() { s_Values = null; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out JsonElement e) ? e.ToString() : defaultValue; }
-		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? e.GetInt32() : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = JsonSerializer.SerializeToElement(value); Save(); }
-		public static void SetInt(string key, int value) { Values[key] = JsonSerializer.SerializeToElement(value); Save(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 	}
 
@@ -160,10 +158,7 @@ namespace UnityEngine.SceneManagement
 		public bool isLoaded { get { return m_Data != null && m_Data.loaded; } }
 	}
 
-	public class AsyncOperation
-	{
-		public bool isDone { get; internal set; }
-	}
+	public class AsyncOperation { }
 
 	public static class SceneManager
 	{
@@ -176,9 +171,8 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string name) { return LoadSceneAsync(name, LoadSceneMode.Single); }
 		public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
 		{
-			AsyncOperation op = new AsyncOperation();
-			Engine.s_SceneQueue.Add(() => { Debug.Log("[scene] load " + name + (mode == LoadSceneMode.Additive ? " (additive)" : "")); Engine.LoadScene(name, mode == LoadSceneMode.Additive); op.isDone = true; });
-			return op;
+			Engine.s_SceneQueue.Add(() => { Debug.Log("[scene] load " + name + (mode == LoadSceneMode.Additive ? " (additive)" : "")); Engine.LoadScene(name, mode == LoadSceneMode.Additive); });
+			return new AsyncOperation();
 		}
 		public static bool UnloadScene(string name)
 		{

@@ -56,7 +56,6 @@ namespace UnityEngine
 			foreach (Transform t in m_Children) if (t.name == name) return t;
 			return null;
 		}
-		public Transform Find(string name) { return FindChild(name); }
 		public void Translate(float x, float y, float z) { localPosition += new Vector3(x, y, z); }
 	}
 

@@ -49,7 +49,6 @@ namespace UnityEngine
 	{
 		internal Vector3 m_Euler;
 		public static Quaternion identity { get { return new Quaternion(); } }
-		public Vector3 eulerAngles { get { return m_Euler; } }
 	}
 
 	public struct Color
@@ -82,8 +81,6 @@ namespace UnityEngine
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static float Abs(float f) { return Math.Abs(f); }
 	}
 
 	public static class Random
