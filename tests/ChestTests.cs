@@ -8,17 +8,18 @@ public class ChestTests
 {
 	static bool Active(string name) { return Host.Find(name) != null; }
 
-	static void Chests(Game game, long openTimeOfSlot1)
+	static void Chests(Game game, long openTimeOfSlot1, long openTimeOfSlot2 = 0)
 	{
 		game.Write("users_treasure_chest", "{\"status\":\"success\",\"data\":[" +
 			"{\"treasure_chest_id\":\"1\",\"treasure_chest_position\":\"1\",\"open_time\":\"" + openTimeOfSlot1 + "\"}," +
-			"{\"treasure_chest_id\":\"4\",\"treasure_chest_position\":\"2\",\"open_time\":\"0\"}]}");
+			"{\"treasure_chest_id\":\"4\",\"treasure_chest_position\":\"2\",\"open_time\":\"" + openTimeOfSlot2 + "\"}]}");
 	}
 
 	[Fact]
 	public void TheOpeningSceneShowsEveryCardThenUnloads()
 	{
 		using Game game = new Game();
+		Chests(game, 0, DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 6 * 3600);	// the giant chest unlocking for 6 of its 24 hours
 		Host host = game.Lobby();
 		host.Command("tap TreasureChestPosition (1) _TapTreasureChest");
 		host.Command("tap PositionChestDetail _TapGemButton");
