@@ -210,13 +210,6 @@ public sealed class Host : IDisposable
 		else Print("? " + go.name + " has no " + method);
 	}
 
-	public void Tap(string objectName, string method, string arg = null)
-	{
-		GameObject go = GameObject.Find(objectName);
-		if (go == null) Print("? no active object " + objectName);
-		else Tap(go, method, arg);
-	}
-
 	void ShowAll(string name)
 	{
 		GameObject root = GameObject.Find(name);

@@ -89,7 +89,7 @@ namespace UnityEngine.Purchasing
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
 			Store store = new Store { m_Listener = listener, products = new ProductCollection { m_All = builder.m_Products } };
-			Engine.s_Timers.Add(new Engine.Timer { at = Time.time, action = () => listener.OnInitialized(store, store) });
+			Engine.After(0f, () => listener.OnInitialized(store, store));
 		}
 
 		class Store : IStoreController, IExtensionProvider, IAppleExtensions
@@ -100,11 +100,11 @@ namespace UnityEngine.Purchasing
 			{
 				bool paid = s_PayNext;
 				s_PayNext = false;
-				Engine.s_Timers.Add(new Engine.Timer { at = Time.time, action = () =>
+				Engine.After(0f, () =>
 				{
 					if (paid) m_Listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
 					else m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-				} });
+				});
 			}
 			public T GetExtension<T>() where T : IStoreExtension { return (T)(object)this; }
 			public void RestoreTransactions(Action<bool> callback) { callback(false); }

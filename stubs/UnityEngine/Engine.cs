@@ -152,7 +152,7 @@ namespace UnityEngine
 			catch (Exception e) { Debug.LogError(co.m_Owner.GetType().Name + " coroutine: " + e); return false; }
 		}
 
-		/// <summary>Host surface: runs the action after the seconds of game time.</summary>
+		/// <summary>Runs the action after the seconds of game time (Invoke, a delayed Destroy, plug-in answers, the host).</summary>
 		public static void After(float seconds, Action action) { s_Timers.Add(new Timer { at = Time.time + seconds, action = action }); }
 
 		/// <summary>Host surface: every live object of the loaded scenes, active or not.</summary>

@@ -35,7 +35,7 @@ namespace UnityEngine
 		{
 			if (IsNull(obj)) return;
 			if (t <= 0f) Engine.s_DestroyQueue.Add(obj);
-			else Engine.s_Timers.Add(new Engine.Timer { at = Time.time + t, action = () => { if (obj) Engine.s_DestroyQueue.Add(obj); } });
+			else Engine.After(t, () => { if (obj) Engine.s_DestroyQueue.Add(obj); });
 		}
 		public static void DontDestroyOnLoad(Object obj)
 		{
@@ -147,7 +147,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public void Invoke(string methodName, float time)
 		{
-			Engine.s_Timers.Add(new Engine.Timer { at = Time.time + time, action = () => { if (this) Engine.Call(this, methodName); } });
+			Engine.After(time, () => { if (this) Engine.Call(this, methodName); });
 		}
 	}
 
