@@ -65,6 +65,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The live components of type T on the active objects of the loaded scenes.</summary>
+		internal static IEnumerable<T> ActiveComponents<T>()
+		{
+			foreach (GameObject go in LiveObjects())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.m_Components)
+						if (c is T t && !c.m_Destroyed) yield return t;
+		}
+
 		internal static void LoadScene(string name, bool additive)
 		{
 			if (!s_Builders.TryGetValue(name, out Action builder)) { Debug.LogError("Scene '" + name + "' is not registered"); return; }
@@ -131,12 +140,7 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Behaviours()
 		{
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (GameObject go in LiveObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.m_Components)
-						if (c is MonoBehaviour mb && mb.enabled && mb.m_Awoken && !mb.m_Destroyed) list.Add(mb);
-			return list;
+			return ActiveComponents<MonoBehaviour>().Where(mb => mb.enabled && mb.m_Awoken).ToList();
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -183,9 +187,8 @@ namespace UnityEngine
 			foreach (Timer t in s_Timers.Where(t => t.at <= Time.time).ToArray()) { s_Timers.Remove(t); t.action(); }
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.m_Started && !mb.m_Destroyed) Call(mb, "LateUpdate");
-			foreach (GameObject go in LiveObjects())
-				foreach (Component c in go.m_Components)
-					if (c is Animator a && a.enabled && go.activeInHierarchy) a.Evaluate(Time.deltaTime);
+			foreach (Animator a in ActiveComponents<Animator>())
+				if (a.enabled) a.Evaluate(Time.deltaTime);
 			while (s_DestroyQueue.Count > 0)
 			{
 				Object o = s_DestroyQueue[0];
@@ -216,11 +219,7 @@ namespace UnityEngine
 
 		static void CheckTriggers()
 		{
-			List<Collider2D> cols = new List<Collider2D>();
-			foreach (GameObject go in LiveObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.m_Components)
-						if (c is Collider2D col && col.enabled) cols.Add(col);
+			List<Collider2D> cols = ActiveComponents<Collider2D>().Where(col => col.enabled).ToList();
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)

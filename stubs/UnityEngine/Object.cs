@@ -44,10 +44,7 @@ namespace UnityEngine
 		}
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (GameObject go in Engine.LiveObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.m_Components)
-						if (c is T t && !c.m_Destroyed) return t;
+			foreach (T t in Engine.ActiveComponents<T>()) return t;
 			return null;
 		}
 		internal virtual void OnCloned() { }
