@@ -6,8 +6,6 @@ using Xunit;
 
 public class ChestTests
 {
-	static bool Active(string name) { return Host.Find(name) != null; }
-
 	static void Chests(Game game, long openTimeOfSlot1, long openTimeOfSlot2 = 0)
 	{
 		game.Write("users_treasure_chest", "{\"status\":\"success\",\"data\":[" +
@@ -26,7 +24,7 @@ public class ChestTests
 		Assert.True(host.WaitUntil(() => SceneManager.GetSceneByName("_TreasureChestOpen").isLoaded, 5f));
 		Assert.Contains("/treasure_chest_open_gem/?session=sample-session-0001&from=position&id=2", game.Host.Server.Requests);
 		host.Frame();
-		Assert.True(Active("ChestOpen3"));				// the giant chest's picture
+		Assert.True(Game.Active("ChestOpen3"));				// the giant chest's picture
 		Assert.Equal("2", Host.TextOf("TextUnitNum"));		// three cards, the first shown
 		Assert.Equal("アルパカ", Game.Text("ImageChestUnitData", "TextName").text);
 		Assert.Equal("レベル 2", Game.Text("ImageChestUnitData", "TextLevel").text);
@@ -59,8 +57,8 @@ public class ChestTests
 
 		// idle, nothing unlocking: the unlock button with its hours
 		host.Command("tap TreasureChestPosition (0) _TapTreasureChest");
-		Assert.True(Active("UnlockButton"));
-		Assert.False(Active("GemGroup"));
+		Assert.True(Game.Active("UnlockButton"));
+		Assert.False(Game.Active("GemGroup"));
 		Assert.Equal("3時間", Host.TextOf("TextUnlockTime"));
 		Assert.Equal("木の宝箱", Game.Text("PositionChestDetailBack", "TextName").text);
 		Assert.Equal("20-40", Game.Text("PositionChestDetailBack", "TextGold").text);
@@ -74,18 +72,18 @@ public class ChestTests
 
 		// idle while another unlocks: the gem cost and the notice
 		host.Command("tap TreasureChestPosition (1) _TapTreasureChest");
-		Assert.True(Active("TextAnyOpen"));
-		Assert.False(Active("UnlockButton"));
+		Assert.True(Game.Active("TextAnyOpen"));
+		Assert.False(Game.Active("UnlockButton"));
 		Assert.Equal("144", Host.TextOf("TextGemNum"));
 		Assert.Equal(Color.red, Host.Find<Text>("TextGemNum").color);
 		host.Command("tap PositionChestDetail _CloseWindow");
-		Assert.False(Active("PositionChestDetailBack"));
+		Assert.False(Game.Active("PositionChestDetailBack"));
 
 		// unlocking: the time left and its gem cost
 		host.Command("tap TreasureChestPosition (0) _TapTreasureChest");
 		host.Frame();
-		Assert.True(Active("UnlockGroup"));
-		Assert.False(Active("TextAnyOpen"));
+		Assert.True(Game.Active("UnlockGroup"));
+		Assert.False(Game.Active("TextAnyOpen"));
 		Assert.Equal("17", Host.TextOf("TextGemNum"));
 		Assert.Equal(Color.white, Host.Find<Text>("TextGemNum").color);
 

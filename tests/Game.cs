@@ -53,6 +53,9 @@ public sealed class Game : IDisposable
 		File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), pattern, replacement));
 	}
 
+	/// <summary>Whether an object of the name is active in a loaded scene.</summary>
+	public static bool Active(string name) { return Host.Find(name) != null; }
+
 	/// <summary>The text of a child below an active object.</summary>
 	public static UnityEngine.UI.Text Text(string parent, string child)
 	{

@@ -15,7 +15,7 @@ public class LevelUpTests
 		host.Command("tap DeckIcon (2) _TapInfo");
 		Assert.True(host.WaitUntil(() => SceneManager.GetSceneByName("_LevelUp").isLoaded, 5f));
 		Assert.Contains("/unit_level_up/?session=sample-session-0001&unit_id=3", game.Host.Server.Requests);
-		Assert.True(Host.Find("LevelAlpaca3") != null);
+		Assert.True(Game.Active("LevelAlpaca3"));
 		Assert.Null(Host.Find("LevelAlpaca1"));
 		host.Wait(1.5f);
 		Assert.Equal(1, Host.Find<Animator>("LevelUpGroup").stateName.Last() - '0');	// the exp bar drains

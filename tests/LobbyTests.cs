@@ -5,15 +5,13 @@ using Xunit;
 
 public class LobbyTests
 {
-	static bool Shown(string icon) { return Host.Find(icon) != null; }
-
 	[Fact]
 	public void DeckEditingThroughTheIconsTaps()
 	{
 		using Game game = new Game();
 		Host host = game.Lobby();
-		Assert.False(Shown("DeckUsersIcon (00)"));			// unit 1 is in the deck
-		Assert.True(Shown("DeckUsersIcon (04)"));			// unit 5 is owned, not in the deck
+		Assert.False(Game.Active("DeckUsersIcon (00)"));			// unit 1 is in the deck
+		Assert.True(Game.Active("DeckUsersIcon (04)"));			// unit 5 is owned, not in the deck
 		Assert.Equal(0.25f, Host.Find("DeckUsersIcon (05)").transform.FindChild("ImageDeckIcon").GetComponent<Image>().color.r);
 
 		host.Command("tap DeckUsersIcon (04) _TapIcon");
@@ -22,8 +20,8 @@ public class LobbyTests
 
 		Assert.Equal(new[] { "5", "2", "3", "4", "0" }, DeckManagerSCR.Instance.m_EntryUnitID);
 		Assert.Equal(5, Host.Find("DeckIcon (0)").transform.FindChild("ImageDeckIcon").GetComponent<Animator>().GetInteger("UnitID"));
-		Assert.True(Shown("DeckUsersIcon (00)"));
-		Assert.False(Shown("DeckUsersIcon (04)"));
+		Assert.True(Game.Active("DeckUsersIcon (00)"));
+		Assert.False(Game.Active("DeckUsersIcon (04)"));
 		Assert.False(Host.Find<DeckCollectionGroupSCR>("DeckCollectionGroup").m_IsChangeMode);
 
 		// a unit not owned cannot be used
