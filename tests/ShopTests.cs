@@ -1,6 +1,4 @@
-using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class ShopTests
@@ -14,8 +12,7 @@ public class ShopTests
 		Host host = game.Lobby();
 		Assert.Equal("アルパカ", Game.Text("Card (0)", "TextUnitName").text);
 		host.Command("tap Card (0) _TapShopCard");
-		Text question = Back("CardDetail").transform.FindChild("TextQuestion").GetComponent<Text>();
-		Assert.Equal("アルパカを１枚買いますか？", question.text);
+		Assert.Equal("アルパカを１枚買いますか？", Game.Text("CardDetailBack", "TextQuestion").text);
 		Assert.Equal(96f, Back("CardDetail").transform.FindChild("DetailExpBar").GetComponent<RectTransform>().sizeDelta.x);
 
 		// the server's next lineup, as it would answer after the purchase
@@ -38,10 +35,9 @@ public class ShopTests
 		using Game game = new Game("en");
 		Host host = game.Lobby();
 		host.Command("tap Gold (1) _TapShopGold");
-		Transform back = Back("GoldDetail").transform;
-		Assert.Equal("Are you sure to buy a bagage of GOLDs?", back.FindChild("TextQuestion").GetComponent<Text>().text);
-		Assert.Equal("Contain 10,000 GOLDs", back.FindChild("TextContents").GetComponent<Text>().text);
-		Assert.Equal(Color.red, back.FindChild("TextGemNum").GetComponent<Text>().color);
+		Assert.Equal("Are you sure to buy a bagage of GOLDs?", Game.Text("GoldDetailBack", "TextQuestion").text);
+		Assert.Equal("Contain 10,000 GOLDs", Game.Text("GoldDetailBack", "TextContents").text);
+		Assert.Equal(Color.red, Game.Text("GoldDetailBack", "TextGemNum").color);
 
 		game.Edit("user_status", "\"gold\": \"1500\"", "\"gold\": \"11500\"");
 		host.Command("tap GoldDetail _TapBuy");
@@ -68,9 +64,8 @@ public class ShopTests
 		Host host = game.Lobby();
 		Assert.Equal("金の宝箱", Game.Text("Chest (1)", "TextChestName").text);
 		host.Command("tap Chest (0) _TapShopTreasureChest");
-		Transform back = Back("TreasureChestDetail").transform;
-		Assert.Equal("50-100", back.FindChild("TextGold").GetComponent<Text>().text);
-		Assert.Equal("x5", back.FindChild("TextCardNum").GetComponent<Text>().text);
+		Assert.Equal("50-100", Game.Text("TreasureChestDetailBack", "TextGold").text);
+		Assert.Equal("x5", Game.Text("TreasureChestDetailBack", "TextCardNum").text);
 		host.Command("tap TreasureChestDetail _TapBuy");
 		Assert.True(host.WaitUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName("_TreasureChestOpen").isLoaded, 5f));
 		Assert.Contains("/treasure_chest_open_gem/?session=sample-session-0001&from=shop&id=2", game.Host.Server.Requests);
