@@ -238,10 +238,7 @@ namespace UnityEngine
 		{
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-			SceneData keep = s_BuildScene;
-			s_BuildScene = s_PrefabScene;
-			GameObject copy;
-			try { copy = CopyTree(src, null, map); } finally { s_BuildScene = keep; }
+			GameObject copy = BuildPrefab(() => CopyTree(src, null, map));
 			foreach (object o in map.Values.ToArray())
 				if (o is Component c) { RemapFields(c, c.GetType(), map); c.OnCloned(); }
 			copy.transform.localPosition = position ?? src.transform.position;
