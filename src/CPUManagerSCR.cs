@@ -294,7 +294,7 @@ public class CPUManagerSCR : MonoBehaviour
 
 	/// <summary>
 	/// Requests a CPU opponent for side 1. On an HTTP error or an empty body, the reply is replaced
-	/// by the literal "error", which is then parsed as JSON below.
+	/// by an error status, which the check below turns into the error message and a reload.
 	/// </summary>
 	private IEnumerator download()
 	{
@@ -308,7 +308,7 @@ public class CPUManagerSCR : MonoBehaviour
 
 		if (!string.IsNullOrEmpty(www.error) || string.IsNullOrEmpty(www.text))
 		{
-			res = "error";
+			res = "{\"status\":\"error\"}";
 		}
 		else
 		{

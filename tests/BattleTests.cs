@@ -54,11 +54,13 @@ public class BattleTests
 		Assert.Equal(2, Battles.Units().Length);					// the towers only
 	}
 
-	[Fact]
-	public void TheCpuDownloadsErrorGoesBackToTheLobby()
+	[Theory]
+	[InlineData("{\"status\":\"error\"}")]
+	[InlineData("")]												// an empty reply
+	public void TheCpuDownloadsErrorGoesBackToTheLobby(string reply)
 	{
 		using Game game = new Game();
-		game.Write("battle_cpu_match", "{\"status\":\"error\"}");
+		game.Write("battle_cpu_match", reply);
 		Host host = game.Lobby();
 		host.Command("tap LobbySceneManager _SceneJump _Matching");
 		Assert.True(host.WaitUntil(() => Host.ActiveScene == "_Reload", 20f));
