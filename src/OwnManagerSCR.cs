@@ -214,11 +214,12 @@ public class OwnManagerSCR : MonoBehaviour {
         }
         Debug.Log(url);
         Debug.Log("DownLoad CPUData ==============================\n" + res);
-        // A failed request leaves res as "error", which has no data field, so the GetField calls
-        // below fail on it.
+        // A failed request leaves res as "error", which has no data field: the coroutine stops and
+        // the deck mirrored in Start stays.
         JSONObject json = new JSONObject(res);
         /////////////////////////////////////////
         JSONObject jsonData = json.GetField("data");
+        if (jsonData == null) { yield break; }
         m_CPUStatus.user_code = jsonData.GetField("user_code").str;
         m_CPUStatus.userName = Regex.Unescape(jsonData.GetField("name").str);
         // Numeric fields arrive as JSON strings and are parsed; a non-numeric value throws and
