@@ -16,6 +16,9 @@ public class RankDisplaySCR : MonoBehaviour {
 			m_TextExp.text = "MAX";
 		}
 		m_Text.text	= this.m_Rank.ToString("#,0");
+		if(SingletonMonoBehaviour<ExpManagerSCR>.Instance.m_UsersLevelUpExp.Count < 1){
+			return;
+		}
 		UpdateSlider();
 	}
 

@@ -66,6 +66,21 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void WithoutTheLevelTableTheRankShowsAndNothingThrows()
+	{
+		using Game game = new Game();
+		game.Write("level_master", "{\"status\":\"error\"}");
+		Host host = game.Start(null);
+		host.Wait(3f);
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		host.Command("load _Lobby");
+		host.Frame();
+		Assert.Equal("3", Host.TextOf("TextRank"));
+		Assert.DoesNotContain("RankDisplaySCR", log.ToString());
+	}
+
+	[Fact]
 	public void TheJumpSavesTheDeckAndLoadsMatching()
 	{
 		using Game game = new Game();
