@@ -288,6 +288,6 @@ public sealed class Host : IDisposable
 	{
 		GameObject player = PhotonNetwork.InstantiateFor(m_Rival.ID, "Prefabs/Player", Vector3.zero, Quaternion.identity);
 		player.GetComponent<PlayerNetworkSCR>()._SendUserStatus(m_Rival.name, "rival-" + m_Rival.ID, 1200, 3, 1, "US",
-			DateTime.Now.ToString(), "1", "3", "5", "2", "0");
+			DateTime.Now.ToString("o"), "1", "3", "5", "2", "0");
 	}
 }

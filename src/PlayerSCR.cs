@@ -38,7 +38,7 @@ public class PlayerSCR : MonoBehaviour {
 		}
 		//自分のステータスを情報を送る
 		if(m_PlayerManagerSCR.m_NetworkID != 99){
-			this.m_PlayerNetworkSCR._SendUserStatus(this.m_UserName, this.m_UserCode, this.m_Rate, this.m_Level, this.m_ArenaLevel, this.m_Country, System.DateTime.Now.ToString(), 
+			this.m_PlayerNetworkSCR._SendUserStatus(this.m_UserName, this.m_UserCode, this.m_Rate, this.m_Level, this.m_ArenaLevel, this.m_Country, System.DateTime.Now.ToString("o"), 
 				SingletonMonoBehaviour<DeckManagerSCR>.Instance.m_EntryUnitID[0], SingletonMonoBehaviour<DeckManagerSCR>.Instance.m_EntryUnitID[1], 
 				SingletonMonoBehaviour<DeckManagerSCR>.Instance.m_EntryUnitID[2], SingletonMonoBehaviour<DeckManagerSCR>.Instance.m_EntryUnitID[3], 
 				SingletonMonoBehaviour<DeckManagerSCR>.Instance.m_EntryUnitID[4]);
