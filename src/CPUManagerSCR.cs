@@ -141,17 +141,16 @@ public class CPUManagerSCR : MonoBehaviour
 		{
 			m_OldTime = m_MainSceneManagerSCR.m_StartTime;
 		}
-		// TimeSpan.Milliseconds and Seconds are component fields, not totals: Milliseconds stays
-		// within 0–999 and Seconds within 0–59. A 1.5 s gap therefore adds 1 energy.
+		// TimeSpan.Seconds is a component field, not a total: it stays within 0–59.
 		TimeSpan ts = DateTime.Now - m_OldTime;
 
-		// During the last spurt, a tick fires once 500 ms have passed, with at most +1 energy
-		// (999*2/1000 = 1). The spawn delay cap also shrinks to 5 s.
-		if (m_MainSceneManagerSCR.m_IsLastSpurt && ts.Milliseconds >= 500)
+		// During the last spurt, a tick fires once 500 ms have passed and adds 2 energy a second of
+		// the gap. The spawn delay cap also shrinks to 5 s.
+		if (m_MainSceneManagerSCR.m_IsLastSpurt && ts.TotalMilliseconds >= 500)
 		{
 			m_CreateTimeMax = 5.0f;
 			m_OldTime = DateTime.Now;
-			m_Energy += ts.Milliseconds * 2 / 1000;
+			m_Energy += (int)ts.TotalMilliseconds * 2 / 1000;
 		}
 		else if (ts.Seconds >= 1)
 		{

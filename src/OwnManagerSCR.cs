@@ -112,12 +112,11 @@ public class OwnManagerSCR : MonoBehaviour {
         // エナジーの徐々に加算
         if (m_OldTime == System.DateTime.MinValue) { m_OldTime = m_MainSceneManagerSCR.m_StartTime; }
         System.TimeSpan newTime = System.DateTime.Now - m_OldTime;
-        // TimeSpan.Milliseconds is only the 0 to 999 part, not the total, so a gap of 500 to 999
-        // ms adds (ms*2)/1000 = 1 energy; a gap of a second or more whose remainder is under 500
-        // ms falls through to the whole-second branch.
-        if (m_MainSceneManagerSCR.m_IsLastSpurt && newTime.Milliseconds >= 500) {
+        // In the last spurt a gap of 500 ms or more adds 2 energy a second of it; otherwise whole
+        // seconds add 1 each (TimeSpan.Seconds is only the 0 to 59 part).
+        if (m_MainSceneManagerSCR.m_IsLastSpurt && newTime.TotalMilliseconds >= 500) {
             m_OldTime = System.DateTime.Now;
-            m_Energy += (newTime.Milliseconds * 2) / 1000;
+            m_Energy += ((int)newTime.TotalMilliseconds * 2) / 1000;
         } else if (newTime.Seconds >= 1) {
             m_OldTime = System.DateTime.Now;
             m_Energy += newTime.Seconds;

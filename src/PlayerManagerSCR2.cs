@@ -42,9 +42,9 @@ public class PlayerManagerSCR2 : MonoBehaviour {
 		System.TimeSpan nSaveTime	= System.DateTime.Now - this.m_OldTime;
 
 		if(m_MainSceneManagerSCR.m_IsLastSpurt){
-			if(nSaveTime.Milliseconds >= 500){
+			if(nSaveTime.TotalMilliseconds >= 500){
 				this.m_OldTime = System.DateTime.Now;
-				this.m_Energy += nSaveTime.Milliseconds * 2 / 1000;
+				this.m_Energy += (int)nSaveTime.TotalMilliseconds * 2 / 1000;
 			}
 		}
 		else{
