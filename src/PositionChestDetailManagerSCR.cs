@@ -48,7 +48,8 @@ public class PositionChestDetailManagerSCR : MonoBehaviour {
 					System.TimeSpan timeRemaining = (this.m_TreasureChestPositionGroupSCR.m_TreasureChestPositionControllerSCR [this.m_PosID - 1].m_CanOpenTime) - System.DateTime.UtcNow;
 					needGem = (timeRemaining.Hours*60 + timeRemaining.Minutes)/10 + 1;
 				} else {
-					needGem = (this.m_OpenNeedTime/60)/10;
+					//10分ごとに1ジェム(端数は切り上げ)
+					needGem = (this.m_OpenNeedTime + 599)/600;
 				}
 				this.m_TextGemNum.text = needGem.ToString("#,###");
 
