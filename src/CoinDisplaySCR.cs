@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows the player's gold; the total comes from the user status singleton every frame.
+/// Shows the player's gold; the total comes from the user status singleton every frame, and a rise
+/// is counted up one a frame.
 /// </summary>
 public class CoinDisplaySCR : MonoBehaviour {
 
@@ -27,8 +28,12 @@ public class CoinDisplaySCR : MonoBehaviour {
             // カウントがする動きを演出
             m_GoldNow ++;
         }
+        else
+        {
+            m_GoldNow = m_GoldNew;
+        }
 
         // ,を加える
-        m_Text.text = m_GoldNew.ToString( "#,0" );
+        m_Text.text = m_GoldNow.ToString( "#,0" );
     }
 }

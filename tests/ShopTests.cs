@@ -43,7 +43,7 @@ public class ShopTests
 		host.Command("tap GoldDetail _TapBuy");
 		host.Wait(0.5f);
 		Assert.Contains("/shop_gold/?session=sample-session-0001&id=1", game.Host.Server.Requests);
-		Assert.Equal("11,500", Host.TextOf("TextGold"));
+		Assert.True(host.WaitUntil(() => Host.TextOf("TextGold") == "11,500", 420f));
 	}
 
 	[Fact]
