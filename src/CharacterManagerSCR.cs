@@ -149,7 +149,12 @@ public class CharacterManagerSCR : MonoBehaviour {
                 for (int i = setting.m_UnitStatus.count, j = 1 /*1unit作っている*/; j < i; j++ )
                 {
                     // ネットワーク上での生成
-                    newChar = PhotonNetwork.Instantiate("Prefabs/Character/Alpaca" + createID, m_CreateTargetTrans.position, Quaternion.identity, 0);
+                    if ( m_MainSceneManagerSCR.m_PhotonManagerSCR.m_IsOffline)
+                    {
+                        newChar = Instantiate(Resources.Load(prefabpath), m_CreateTargetTrans.position, Quaternion.identity) as GameObject;
+                    } else {
+                        newChar = PhotonNetwork.Instantiate("Prefabs/Character/Alpaca" + createID, m_CreateTargetTrans.position, Quaternion.identity, 0);
+                    }
                     setting = newChar.GetComponent<StatusSCR>();
                     setting.m_NetworkID = networkID;
                     setting.m_UnitStatus.id = createID;
