@@ -22,12 +22,6 @@ public class ButtonShopCardSCR : MonoBehaviour {
 	public string[]		m_SoldOutText = new string[2]{"おかげさまで完売パカ！\nありがとパカ♪", "Sold out"};
 
 	private void Start(){
-		string exp = string.Empty;
-		for(int cnt=0; cnt<SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList.Count; cnt++){
-			if(m_AnimatorIcon.GetInteger("UnitID") == SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].unit_id){
-				exp = SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].exp + " / ";
-			}
-		}
 		m_ShopCardManagerSCR = GameObject.Find("ImageCardWindow").GetComponent<ShopCardManagerSCR>();
 		// The button index is the second-to-last character of the object name, so "Card01" gives
 		// 0. Only single digits work, and a non-digit there makes int.Parse throw.
@@ -74,7 +68,7 @@ public class ButtonShopCardSCR : MonoBehaviour {
 					}else{
 						exp += SingletonMonoBehaviour<ExpManagerSCR>.Instance.m_ExpNormalUnit[SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].level-1].ToString();
 						expPercent = (float)SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].exp /
-						(float)SingletonMonoBehaviour<ExpManagerSCR>.Instance.m_ExpNormalUnit[SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].level-1] * 160;
+						SingletonMonoBehaviour<ExpManagerSCR>.Instance.m_ExpNormalUnit[SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].level-1] * 160;
 					}
 					break;
 				case 1:
@@ -83,7 +77,7 @@ public class ButtonShopCardSCR : MonoBehaviour {
 					}else{
 						exp += SingletonMonoBehaviour<ExpManagerSCR>.Instance.m_ExpRareUnit[SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].level-1].ToString();
 						expPercent = (float)SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].exp /
-							(float)SingletonMonoBehaviour<ExpManagerSCR>.Instance.m_ExpRareUnit[SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].level-1] * 160;
+							SingletonMonoBehaviour<ExpManagerSCR>.Instance.m_ExpRareUnit[SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].level-1] * 160;
 					}
 					break;
 				case 2:
@@ -92,7 +86,7 @@ public class ButtonShopCardSCR : MonoBehaviour {
 					}else{
 						exp += SingletonMonoBehaviour<ExpManagerSCR>.Instance.m_ExpSuperRareUnit[SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].level-1].ToString();
 						expPercent = (float)SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].exp /
-							(float)SingletonMonoBehaviour<ExpManagerSCR>.Instance.m_ExpSuperRareUnit[SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].level-1] * 160;
+							SingletonMonoBehaviour<ExpManagerSCR>.Instance.m_ExpSuperRareUnit[SingletonMonoBehaviour<UsersUnitStatusSCR>.Instance.m_UsersUnitStatusList[cnt].level-1] * 160;
 					}
 					break;
 				}

@@ -83,7 +83,7 @@ public class CPUManagerSCR : MonoBehaviour
 		m_NetworkID = 1;
 		// Starting energy is the sum of two integer rolls from 1 to 6 (the int overload excludes
 		// 7), so 2 to 12.
-		m_Energy = (int)UnityEngine.Random.Range(1, 7) + (int)UnityEngine.Random.Range(1, 7);
+		m_Energy = UnityEngine.Random.Range(1, 7) + UnityEngine.Random.Range(1, 7);
 		m_EnergyMax = UserStatusSCR.Instance.m_EnergyMax;
 		m_OldTime = DateTime.MinValue;
 		// Needs m_CreateTimeMax to hold its starting value before the first spawn delay is rolled.

@@ -39,7 +39,6 @@ public class CharacterControllerSCR : Photon.MonoBehaviour
 		m_ObjNetworkSCR = GetComponent<ObjNetworkSCR>();
 		m_StatusSCR = GetComponent<StatusSCR>();
 		m_Animator = GetComponent<Animator>();
-		GameObject manager = GameObject.Find("CharacterManager");
 		// The int Random.Range excludes its upper bound, so this always plays voice 0.
 		SEManager.Instance._PlayVoice(0 + Random.Range(0, 1));
 	}
@@ -48,13 +47,12 @@ public class CharacterControllerSCR : Photon.MonoBehaviour
 	{
 		m_Animator.SetBool("Walk", true);
 		//HPバー
-		GameObject tmpHpBar = Instantiate(m_PrefabCharacterHP) as GameObject;
+		GameObject tmpHpBar = Instantiate(m_PrefabCharacterHP);
 		tmpHpBar.transform.SetParent(m_CharacterManagerSCR.m_ObjHpGroup.gameObject.transform, false);
 		HPBarSCR hpbarScr = tmpHpBar.GetComponent<HPBarSCR>();
 		hpbarScr._SettingData(this.gameObject, m_HPOffesetY, m_StatusSCR.m_IsMine);
 
 		//移動
-		int tmp = m_StatusSCR.m_NetworkID == 0 ? 1 : -1;
 		// Scatter: x from −0.3 to 0.3, y from −0.4 to 0. A side-1 unit faces 180° to walk left.
 		transform.Translate(UnityEngine.Random.Range(-300, 301) * 0.001f, UnityEngine.Random.Range(-4, 1) * 0.1f, 0);
 		m_InitRot = new Vector3(0, 180 * m_StatusSCR.m_NetworkID, 0);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
@@ -7,8 +6,6 @@ public class FPSManagerSCR : MonoBehaviour {
     public Text m_Text;
     int frameCount;
     float prevTime;
-
-    static Dictionary<string, int> gr;
 
     void Awake()
     {

@@ -37,7 +37,7 @@ public class HPBarSCR : MonoBehaviour {
     {
         // Eases toward the hp fraction, e.g. at 30 fps t is 0.67 of the gap per frame. Below 20
         // fps t reaches 1 and the bar snaps.
-        m_Slider.value = Mathf.Lerp( m_Slider.value, (float)m_StatusSCR.m_UnitStatus.hp / (float)m_HPMAX, Time.deltaTime*20);
+        m_Slider.value = Mathf.Lerp( m_Slider.value, (float)m_StatusSCR.m_UnitStatus.hp / m_HPMAX, Time.deltaTime*20);
 
         if(m_Text != null) {
             m_Text.text = m_StatusSCR.m_UnitStatus.hp.ToString();

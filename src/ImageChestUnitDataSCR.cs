@@ -65,7 +65,6 @@ public class ImageChestUnitDataSCR : MonoBehaviour {
             m_RarityText.text = m_RarityStringENG[rare];
         }
 
-        int index = 0;
         int lv = 0;
         int exp = 0;
 
@@ -75,10 +74,8 @@ public class ImageChestUnitDataSCR : MonoBehaviour {
         {
             if(UsersUnitStatusSCR.Instance.m_UsersUnitStatusList[i].unit_id == unitID + 1)
             {
-                index = i;
-
-                lv = UsersUnitStatusSCR.Instance.m_UsersUnitStatusList[index].level;
-                exp = UsersUnitStatusSCR.Instance.m_UsersUnitStatusList[index].exp;
+                lv = UsersUnitStatusSCR.Instance.m_UsersUnitStatusList[i].level;
+                exp = UsersUnitStatusSCR.Instance.m_UsersUnitStatusList[i].exp;
             }
         }
 

@@ -32,17 +32,14 @@ public class PinchZoom : MonoBehaviour {
         if (Input.touchCount == 2)
         {
             Touch first = Input.GetTouch(0);
-            Touch touchZeroPrevPos = first;
-
             Touch second = Input.GetTouch(1);
-            Touch touchOnePrevPos = second;
 
             //<<2点の距離を調べる>>
             //一つ前のフレームでのタッチ位置（ベクトル）を求める
-            Vector2 touchZeroPrevPosVec = touchZeroPrevPos.position - touchZeroPrevPos.deltaPosition;
-            Vector2 touchOnePrevPosVec = touchOnePrevPos.position - touchOnePrevPos.deltaPosition;
+            Vector2 touchZeroPrevPos = first.position - first.deltaPosition;
+            Vector2 touchOnePrevPos = second.position - second.deltaPosition;
             //前のフレームでの２つの指の距離（ベクトル）
-            float prevTouchDeltaMag = (touchZeroPrevPosVec - touchOnePrevPosVec).magnitude;
+            float prevTouchDeltaMag = (touchZeroPrevPos - touchOnePrevPos).magnitude;
             //２つの指の距離（ベクトル）
             float touchDeltaMag = (first.position - second.position).magnitude;
             //現在のフレームの指２本の距離と1フレーム前の指二本の距離の差

@@ -38,7 +38,6 @@ public class PlayerManagerSCR2 : MonoBehaviour {
 			Debug.Log(m_OldTime);
 			this.m_OldTime	= this.m_MainSceneManagerSCR.m_StartTime;
 		}
-		System.TimeSpan	nNowTime	= System.DateTime.Now - this.m_MainSceneManagerSCR.m_StartTime;
 		System.TimeSpan nSaveTime	= System.DateTime.Now - this.m_OldTime;
 
 		if(m_MainSceneManagerSCR.m_IsLastSpurt){

@@ -13,7 +13,7 @@ public class PlayerMatchingObjSCR : Photon.MonoBehaviour {
 		GameObject MatchingManager	= GameObject.Find("MatchingManager");
 		this.m_MatchingManagerSCR	= MatchingManager.GetComponent<MatchingManagerSCR>();
 		this.m_NetworkID			= (byte)(this.photonView.viewID / 1000 -1);
-		transform.Translate((float)m_NetworkID, 0, 0);
+		transform.Translate(m_NetworkID, 0, 0);
 		gameObject.transform.SetParent(MatchingManager.transform, false);
 		this.m_IsJoinRoom			= true;
 	}

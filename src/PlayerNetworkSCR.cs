@@ -20,7 +20,6 @@ public class PlayerNetworkSCR : Photon.MonoBehaviour {
 		this.m_PlayerSCR.m_ControlAble				= this.photonView.isMine;
 
 		if(this.photonView.isMine){
-			int	nDirection						= this.m_NetworkID == 0 ? 1 : -1;
 			this.m_PlayerManagerSCR.m_NetworkID	= this.m_NetworkID;
 			this.m_PlayerManagerSCR.m_MainSceneManagerSCR.m_NetworkID	= this.m_NetworkID;
 		}

@@ -47,7 +47,7 @@ public class RankDisplaySCR : MonoBehaviour {
 			return;
 		}
 		int levelUpEXP = SingletonMonoBehaviour<ExpManagerSCR>.Instance.m_UsersLevelUpExp[this.m_Rank-1];
-		this.m_Slider.value = (float)this.m_Exp / (float)levelUpEXP;
+		this.m_Slider.value = (float)this.m_Exp / levelUpEXP;
 		if (this.m_TextExp != null) {
 			this.m_TextExp.text = this.m_Exp.ToString() + "/" + levelUpEXP.ToString ();
 		}
