@@ -44,7 +44,7 @@ public class CardDetailManagerSCR : MonoBehaviour
 	public void _CloseWindow()
 	{
 		m_ObjBack.SetActive(false);
-		SEManager.Instance._PlaySE(5);
+		SEManager.Instance._PlaySE(SEName.CLICK);
 	}
 	public void _TapBuy()
 	{

@@ -73,8 +73,8 @@ public class CharacterControllerSCR : Photon.MonoBehaviour
 		{
 			m_Animator.SetBool("Attack", false);
 			m_Animator.SetBool("Walk", false);
-			// Once play is stopped, when judge result is 1, units without control are killed.
-			if (m_CharacterManagerSCR.m_MainSceneManagerSCR.m_JudgeManagerSCR.m_Judge == 1
+			// Once play is stopped after a WIN, units without control are killed.
+			if (m_CharacterManagerSCR.m_MainSceneManagerSCR.m_JudgeManagerSCR.m_Judge == (byte)JudgeManagerSCR.JudgeName.WIN
 				&& m_IsControllAble == false)
 			{
 				m_StatusSCR._Damage(9999999, transform.position);

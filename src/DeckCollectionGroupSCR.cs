@@ -85,12 +85,12 @@ public class DeckCollectionGroupSCR : MonoBehaviour {
     public void _TapCollectionGroup( int id ) {
         if( m_IsActive[id] ) {
             _IsActiveAllFalse();
-            SEManager.Instance._PlaySE(5);
+            SEManager.Instance._PlaySE(SEName.CLICK);
         }
         else {
             _IsActiveAllFalse();
             m_IsActive[id] = true;
-            SEManager.Instance._PlaySE(1);
+            SEManager.Instance._PlaySE(SEManager.SE.Button);
         }
     }
 

@@ -94,14 +94,14 @@ public class DeckGroupSCR : MonoBehaviour {
         {
             // 全部閉じる
             _IsActiveAllFalse();
-            SEManager.Instance._PlaySE(5);
+            SEManager.Instance._PlaySE(SEName.CLICK);
         }
         else
         {
             // 開ける前に自分のを開く
             _IsActiveAllFalse();
             m_IsActive[id] = true;
-            SEManager.Instance._PlaySE(1);
+            SEManager.Instance._PlaySE(SEManager.SE.Button);
         }
     }
 
@@ -111,7 +111,7 @@ public class DeckGroupSCR : MonoBehaviour {
 
         // 全部閉じる
         _IsActiveAllFalse();
-        SEManager.Instance._PlaySE(5);
+        SEManager.Instance._PlaySE(SEName.CLICK);
     }
 
     // すべて閉じる

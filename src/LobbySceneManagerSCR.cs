@@ -75,7 +75,7 @@ public class LobbySceneManagerSCR : MonoBehaviour
 		SingletonMonoBehaviour<FadeManagerSCR>.Instance._FadeOut(0.5f);
 		// Setting this last lets Update start checking only after the fade-out has been requested.
 		m_IsSceneJump=true;
-		SEManager.Instance._PlaySE(0);
+		SEManager.Instance._PlaySE(SEManager.SE.Decide);
 
         //対戦前のダウンロードを開始
         SingletonMonoBehaviour<DeviceStatusSCR>.Instance._DownLoadBattleBefore();

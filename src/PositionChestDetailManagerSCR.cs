@@ -111,7 +111,7 @@ public class PositionChestDetailManagerSCR : MonoBehaviour {
 		
 	public void _CloseWindow(){
 		this.m_ObjBack.SetActive (false);
-		SEManager.Instance._PlaySE (5);
+		SEManager.Instance._PlaySE (SEName.CLICK);
 	}
 		
 	public void _TapUnLockButton(){
