@@ -353,16 +353,16 @@ public class CPUManagerSCR : MonoBehaviour
 		for (int i = 0; i < m_CPUStatus.unitID.Count; i++)
 		{
 			UnitManagerSCR.UnitStatus tmpUnitStatus = new UnitManagerSCR.UnitStatus();
-			UnitManagerSCR.UnitStatus tmpUnitManagerSCR;
+			UnitManagerSCR.UnitStatus masterUnitStatus;
 			// Unit ids are 1-based, while the master list is 0-based: id 3 reads index 2.
-			tmpUnitManagerSCR = UnitManagerSCR.Instance.m_UnitStatusList[m_CPUStatus.unitID[i] - 1];
-			tmpUnitStatus.id = tmpUnitManagerSCR.id;
-			tmpUnitStatus.name = tmpUnitManagerSCR.name;
-			tmpUnitStatus.unlock_arena_level = tmpUnitManagerSCR.unlock_arena_level;
-			tmpUnitStatus.rarity = tmpUnitManagerSCR.rarity;
-			tmpUnitStatus.cost = tmpUnitManagerSCR.cost;
-			tmpUnitStatus.hp = tmpUnitManagerSCR.hp;
-			tmpUnitStatus.damage = tmpUnitManagerSCR.damage;
+			masterUnitStatus = UnitManagerSCR.Instance.m_UnitStatusList[m_CPUStatus.unitID[i] - 1];
+			tmpUnitStatus.id = masterUnitStatus.id;
+			tmpUnitStatus.name = masterUnitStatus.name;
+			tmpUnitStatus.unlock_arena_level = masterUnitStatus.unlock_arena_level;
+			tmpUnitStatus.rarity = masterUnitStatus.rarity;
+			tmpUnitStatus.cost = masterUnitStatus.cost;
+			tmpUnitStatus.hp = masterUnitStatus.hp;
+			tmpUnitStatus.damage = masterUnitStatus.damage;
 			// Level 1 keeps base stats; each further level multiplies HP and damage, rounding up.
 			// Example: HP 100, rarity 0, level 3 gives ceil(100*1.1)=110, then ceil(110*1.1)=121.
 			for (int j = 1; j < m_CPUStatus.unitLevel[i]; j++)
@@ -370,15 +370,15 @@ public class CPUManagerSCR : MonoBehaviour
 				tmpUnitStatus.hp = Mathf.CeilToInt(tmpUnitStatus.hp * m_LevelGrow[tmpUnitStatus.rarity]);
 				tmpUnitStatus.damage = Mathf.CeilToInt(tmpUnitStatus.damage * m_LevelGrow[tmpUnitStatus.rarity]);
 			}
-			tmpUnitStatus.attacking_speed = tmpUnitManagerSCR.attacking_speed;
-			tmpUnitStatus.attack_type = tmpUnitManagerSCR.attack_type;
-			tmpUnitStatus.attack_target = tmpUnitManagerSCR.attack_target;
-			tmpUnitStatus.attack_range_type = tmpUnitManagerSCR.attack_range_type;
-			tmpUnitStatus.attack_range = tmpUnitManagerSCR.attack_range;
-			tmpUnitStatus.moving_speed = tmpUnitManagerSCR.moving_speed;
-			tmpUnitStatus.firing_range = tmpUnitManagerSCR.firing_range;
-			tmpUnitStatus.cool_time = tmpUnitManagerSCR.cool_time;
-			tmpUnitStatus.count = tmpUnitManagerSCR.count;
+			tmpUnitStatus.attacking_speed = masterUnitStatus.attacking_speed;
+			tmpUnitStatus.attack_type = masterUnitStatus.attack_type;
+			tmpUnitStatus.attack_target = masterUnitStatus.attack_target;
+			tmpUnitStatus.attack_range_type = masterUnitStatus.attack_range_type;
+			tmpUnitStatus.attack_range = masterUnitStatus.attack_range;
+			tmpUnitStatus.moving_speed = masterUnitStatus.moving_speed;
+			tmpUnitStatus.firing_range = masterUnitStatus.firing_range;
+			tmpUnitStatus.cool_time = masterUnitStatus.cool_time;
+			tmpUnitStatus.count = masterUnitStatus.count;
 
 			m_UnitStatusCPUList.Add(tmpUnitStatus);
 		}

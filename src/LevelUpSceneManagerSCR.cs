@@ -62,22 +62,22 @@ public class LevelUpSceneManagerSCR : MonoBehaviour
         m_ShopCardManagerSCR = GameObject.Find("ImageCardWindow").GetComponent<ShopCardManagerSCR>();
 
         // If no entry matches the unit ID, this default status feeds every value below.
-        UnitManagerSCR.UnitStatus tmp = new UnitManagerSCR.UnitStatus();
+        UnitManagerSCR.UnitStatus unitStatus = new UnitManagerSCR.UnitStatus();
 
         for(int i=0; i<SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_UnitStatusNowList.Count; i++)
         {
             if(SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_UnitStatusNowList[i].id == SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_LevelUpUnitID)
             {
-                tmp = SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_UnitStatusNowList[i];
+                unitStatus = SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_UnitStatusNowList[i];
                 break;
             }
         }
 
         m_AnimatorUnitIcon.SetInteger("UnitID", SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_LevelUpUnitID);
 
-        m_TextName.text = tmp.name;
+        m_TextName.text = unitStatus.name;
 
-        m_HPNum[0] = tmp.hp;
+        m_HPNum[0] = unitStatus.hp;
 
         Debug.Log(SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_LevelUpUnitID-1);
         // Unit IDs start at 1, and m_UnitStatusList is indexed by ID minus one.
@@ -86,18 +86,18 @@ public class LevelUpSceneManagerSCR : MonoBehaviour
 
         // The gain is the growth rate for the unit's rarity applied to current HP, rounded up. Any
         // positive HP and rate therefore give a gain of at least 1.
-        m_HPNum[1] = Mathf.CeilToInt(tmp.hp * SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_LevelGrow[SingletonMonoBehaviour<UnitManagerSCR>.Instance.m_UnitStatusList[SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_LevelUpUnitID-1].rarity]);
+        m_HPNum[1] = Mathf.CeilToInt(unitStatus.hp * SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_LevelGrow[SingletonMonoBehaviour<UnitManagerSCR>.Instance.m_UnitStatusList[SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_LevelUpUnitID-1].rarity]);
         m_HPLimit = m_HPNum[0] + m_HPNum[1];
 
-        m_DamageNum[0] = tmp.damage;
-        m_DamageNum[1] = Mathf.CeilToInt(tmp.damage * SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_LevelGrow[SingletonMonoBehaviour<UnitManagerSCR>.Instance.m_UnitStatusList[SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_LevelUpUnitID-1].rarity]);
+        m_DamageNum[0] = unitStatus.damage;
+        m_DamageNum[1] = Mathf.CeilToInt(unitStatus.damage * SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_LevelGrow[SingletonMonoBehaviour<UnitManagerSCR>.Instance.m_UnitStatusList[SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_LevelUpUnitID-1].rarity]);
         m_DamageLimit = m_DamageNum[0] + m_DamageNum[1];
 
-        m_DamageParSecondNum[0] = Mathf.FloorToInt(tmp.damage / tmp.attacking_speed);
+        m_DamageParSecondNum[0] = Mathf.FloorToInt(unitStatus.damage / unitStatus.attacking_speed);
         // Taken as a difference of two floors so that base plus gain equals floor(new damage /
         // speed). E.g. damage 25 rising to 38 at speed 2 gives base 12, gain 19 - 12 = 7, limit
         // 19.
-        m_DamageParSecondNum[1] = Mathf.FloorToInt(m_DamageLimit / tmp.attacking_speed) - Mathf.FloorToInt(m_DamageNum[0] / tmp.attacking_speed);
+        m_DamageParSecondNum[1] = Mathf.FloorToInt(m_DamageLimit / unitStatus.attacking_speed) - Mathf.FloorToInt(m_DamageNum[0] / unitStatus.attacking_speed);
         m_DamageParSecondLimit = m_DamageParSecondNum[0] + m_DamageParSecondNum[1];
 
         // Gain texts stay blank until their count finishes. All three arrays are walked with
@@ -161,7 +161,7 @@ public class LevelUpSceneManagerSCR : MonoBehaviour
 
     void Update()
     {
-        int m_Phase = -1;
+        int phase = -1;
 
         // Stays -1 when the animator is in none of the nine phase states, which falls to the
         // default case.
@@ -169,14 +169,14 @@ public class LevelUpSceneManagerSCR : MonoBehaviour
         {
             if(m_Animator.GetCurrentAnimatorStateInfo(0).IsName(m_AnimationStateName + i.ToString()))
             {
-                m_Phase = i;
+                phase = i;
                 break;
             }
         }
 
-        int m_Num = 1;
+        int step = 1;
 
-        switch(m_Phase)
+        switch(phase)
         {
             case 0:
                 break;
@@ -219,11 +219,11 @@ public class LevelUpSceneManagerSCR : MonoBehaviour
                 // of 7 adds 1. The phase advances only on the frame the value passes the limit.
                 // The value is then clamped back and the gain text appears.
                 if(m_HPNum[1] / 10 < 1)
-                    m_Num = 1;
+                    step = 1;
                 else
-                    m_Num = m_HPNum[1] / 10;
+                    step = m_HPNum[1] / 10;
 
-                m_HPNum[0] = m_HPNum[0] + m_Num;
+                m_HPNum[0] = m_HPNum[0] + step;
 
                 if(m_HPNum[0] > m_HPLimit)
                 {
@@ -243,11 +243,11 @@ public class LevelUpSceneManagerSCR : MonoBehaviour
 
             case 5:
                 if(m_DamageParSecondNum[1] / 10 < 1)
-                    m_Num = 1;
+                    step = 1;
                 else
-                    m_Num = m_DamageParSecondNum[1] / 10;
+                    step = m_DamageParSecondNum[1] / 10;
 
-                m_DamageParSecondNum[0] = m_DamageParSecondNum[0] + m_Num;
+                m_DamageParSecondNum[0] = m_DamageParSecondNum[0] + step;
 
                 if(m_DamageParSecondNum[0] > m_DamageParSecondLimit)
                 {
@@ -266,11 +266,11 @@ public class LevelUpSceneManagerSCR : MonoBehaviour
 
             case 7:
                 if(m_DamageNum[1] / 10 < 1)
-                    m_Num = 1;
+                    step = 1;
                 else
-                    m_Num = m_DamageNum[1] / 10;
+                    step = m_DamageNum[1] / 10;
 
-                m_DamageNum[0] = m_DamageNum[0] + m_Num;
+                m_DamageNum[0] = m_DamageNum[0] + step;
 
                 if(m_DamageNum[0] > m_DamageLimit)
                 {

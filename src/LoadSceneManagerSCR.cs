@@ -46,15 +46,15 @@ public class LoadSceneManagerSCR : MonoBehaviour
 		m_IsInit[6]=SingletonMonoBehaviour<TreasureChestUsersDataSCR>.Instance.m_IsInit;
 		m_IsInit[7]=SingletonMonoBehaviour<UsersLevelMasterSCR>.Instance.m_IsInit;
 		
-		int tmpInt=0;
+		int initCount=0;
 		// Counts only the leading finished flags. The first unfinished one stops the count, so a
 		// later loader that is done early does not move the bar.
 		for(int i=0;i<m_IsInit.Length;i++)
 		{		
 			if(m_IsInit[i])
 			{
-				tmpInt++;
-				if(tmpInt==m_IsInit.Length)
+				initCount++;
+				if(initCount==m_IsInit.Length)
 				{
 				//全て完了した瞬間！
 				}
@@ -81,9 +81,9 @@ public class LoadSceneManagerSCR : MonoBehaviour
 		// Grows by 2 per frame but is capped at the finished-flag limit. For example, three
 		// leading flags give a cap of 30, so the bar creeps up to 30 and waits there.
 		m_LoadCount+=2;
-		if(m_LoadCount>(tmpInt*10))
+		if(m_LoadCount>(initCount*10))
 		{
-			m_LoadCount=tmpInt*10;
+			m_LoadCount=initCount*10;
 		}
 	}
 }

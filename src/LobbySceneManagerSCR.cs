@@ -46,17 +46,17 @@ public class LobbySceneManagerSCR : MonoBehaviour
 			m_IsInit[4]=SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_IsInit;
 			
 			//全て完了しているかの判定
-			int tmpInt=0;
+			int initCount=0;
 			// Counts leading flags only, so any unfinished loader holds back the jump.
 			for(int i=0;i<m_IsInit.Length;i++)
 			{		
 				if(m_IsInit[i])
 				{
-					tmpInt++;
+					initCount++;
 				}
 				else break;
 			}
-			if(tmpInt==m_IsInit.Length)
+			if(initCount==m_IsInit.Length)
 			{
 				if(SingletonMonoBehaviour<FadeManagerSCR>.Instance.m_IsEnd)
 				{

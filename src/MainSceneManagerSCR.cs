@@ -63,14 +63,14 @@ public class MainSceneManagerSCR : MonoBehaviour
 		
 		m_OldTime=System.DateTime.Now;
 		// Needs the MatchingManager object carried over from matchmaking; without it Start throws.
-		MatchingManagerSCR tmpMM = GameObject.Find("MatchingManager").GetComponent<MatchingManagerSCR>();
+		MatchingManagerSCR matchingManagerSCR = GameObject.Find("MatchingManager").GetComponent<MatchingManagerSCR>();
 		Debug.Log("StartTime" + m_StartTime);
 		Debug.Log("ServerTime" + SingletonMonoBehaviour<TreasureChestManagerSCR>.Instance.UnixTimeToDateTime(SingletonMonoBehaviour<DeviceStatusSCR>.Instance.m_DeviceData.m_ServerTime));
 
-		Debug.Log("StartTimeNEW" + SingletonMonoBehaviour<TreasureChestManagerSCR>.Instance.UnixTimeToDateTime(SingletonMonoBehaviour<DeviceStatusSCR>.Instance.m_DeviceData.m_ServerTime + tmpMM.m_Timer));
+		Debug.Log("StartTimeNEW" + SingletonMonoBehaviour<TreasureChestManagerSCR>.Instance.UnixTimeToDateTime(SingletonMonoBehaviour<DeviceStatusSCR>.Instance.m_DeviceData.m_ServerTime + matchingManagerSCR.m_Timer));
 		// The start time is the server time plus the matching timer offset. For example, a timer
 		// of 5 puts the start 5 units after the server time.
-		m_StartTime = SingletonMonoBehaviour<TreasureChestManagerSCR>.Instance.UnixTimeToDateTime(SingletonMonoBehaviour<DeviceStatusSCR>.Instance.m_DeviceData.m_ServerTime + tmpMM.m_Timer);
+		m_StartTime = SingletonMonoBehaviour<TreasureChestManagerSCR>.Instance.UnixTimeToDateTime(SingletonMonoBehaviour<DeviceStatusSCR>.Instance.m_DeviceData.m_ServerTime + matchingManagerSCR.m_Timer);
 		Debug.Log(m_StartTime);
 
 		BgmManager.Instance._PitchReset();

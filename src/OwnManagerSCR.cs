@@ -136,14 +136,14 @@ public class OwnManagerSCR : MonoBehaviour {
     bool CreateUnit() {
         // Picks any deck entry uniformly; with an empty list the indexer below throws.
         int createListNum = UnityEngine.Random.Range(0, m_UnitStatusCPUList.Count);    // 作るユニットを決めるランダム
-        bool money = false;
+        bool energyFlag = false;
         // Energy is spent before the prefab is loaded, so a missing prefab still costs the unit's
         // energy.
         if (m_Energy >= m_UnitStatusCPUList[createListNum].cost) {
-            money = true;
+            energyFlag = true;
             m_Energy -= m_UnitStatusCPUList[createListNum].cost;
         }
-        if (!money) { return false; }
+        if (!energyFlag) { return false; }
 
         // The prefab path and object name come from the unit id, so each id needs a matching
         // Resources asset.
@@ -182,8 +182,8 @@ public class OwnManagerSCR : MonoBehaviour {
         // 選んだユニットを取得してセーブ
         for (int i = 0; i < SingletonMonoBehaviour<DeckManagerSCR>.Instance.m_EntryUnitID.Length; i++) {
             for (int j = 0; j < SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_UnitStatusNowList.Count; j++) {
-                string sc = SingletonMonoBehaviour<DeckManagerSCR>.Instance.m_EntryUnitID[i];
-                if (sc == SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_UnitStatusNowList[j].id.ToString()) {
+                string entryUnitID = SingletonMonoBehaviour<DeckManagerSCR>.Instance.m_EntryUnitID[i];
+                if (entryUnitID == SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_UnitStatusNowList[j].id.ToString()) {
                     m_UnitStatusCPUList.Add(SingletonMonoBehaviour<UsersUnitStatus_NowSCR>.Instance.m_UnitStatusNowList[j]);
                 }
             }
@@ -240,29 +240,29 @@ public class OwnManagerSCR : MonoBehaviour {
             UnitManagerSCR.UnitStatus tmpUnitStatus = new UnitManagerSCR.UnitStatus();
             // Unit ids are 1-based and index the master list directly, so id n must be at position
             // n-1.
-            UnitManagerSCR.UnitStatus tmpUnitManagerSCR = SingletonMonoBehaviour<UnitManagerSCR>.Instance.m_UnitStatusList[m_CPUStatus.unitID[i] - 1];
-            tmpUnitStatus.id = tmpUnitManagerSCR.id;
-            tmpUnitStatus.name = tmpUnitManagerSCR.name;
-            tmpUnitStatus.unlock_arena_level = tmpUnitManagerSCR.unlock_arena_level;
-            tmpUnitStatus.rarity = tmpUnitManagerSCR.rarity;
-            tmpUnitStatus.cost = tmpUnitManagerSCR.cost;
-            tmpUnitStatus.hp = tmpUnitManagerSCR.hp;
-            tmpUnitStatus.damage = tmpUnitManagerSCR.damage;
+            UnitManagerSCR.UnitStatus masterUnitStatus = SingletonMonoBehaviour<UnitManagerSCR>.Instance.m_UnitStatusList[m_CPUStatus.unitID[i] - 1];
+            tmpUnitStatus.id = masterUnitStatus.id;
+            tmpUnitStatus.name = masterUnitStatus.name;
+            tmpUnitStatus.unlock_arena_level = masterUnitStatus.unlock_arena_level;
+            tmpUnitStatus.rarity = masterUnitStatus.rarity;
+            tmpUnitStatus.cost = masterUnitStatus.cost;
+            tmpUnitStatus.hp = masterUnitStatus.hp;
+            tmpUnitStatus.damage = masterUnitStatus.damage;
             // レアリティに対応してレベル分増減
             for (int j = 1; j < m_CPUStatus.unitLevel[i]; j++)
             {
                 tmpUnitStatus.hp = Mathf.CeilToInt(tmpUnitStatus.hp * m_LevelGrow[tmpUnitStatus.rarity]);
                 tmpUnitStatus.damage = Mathf.CeilToInt(tmpUnitStatus.damage * m_LevelGrow[tmpUnitStatus.rarity]);
             }
-            tmpUnitStatus.attacking_speed = tmpUnitManagerSCR.attacking_speed;
-            tmpUnitStatus.attack_type = tmpUnitManagerSCR.attack_type;
-            tmpUnitStatus.attack_target = tmpUnitManagerSCR.attack_target;
-            tmpUnitStatus.attack_range_type = tmpUnitManagerSCR.attack_range_type;
-            tmpUnitStatus.attack_range = tmpUnitManagerSCR.attack_range;
-            tmpUnitStatus.moving_speed = tmpUnitManagerSCR.moving_speed;
-            tmpUnitStatus.firing_range = tmpUnitManagerSCR.firing_range;
-            tmpUnitStatus.cool_time = tmpUnitManagerSCR.cool_time;
-            tmpUnitStatus.count = tmpUnitManagerSCR.count;
+            tmpUnitStatus.attacking_speed = masterUnitStatus.attacking_speed;
+            tmpUnitStatus.attack_type = masterUnitStatus.attack_type;
+            tmpUnitStatus.attack_target = masterUnitStatus.attack_target;
+            tmpUnitStatus.attack_range_type = masterUnitStatus.attack_range_type;
+            tmpUnitStatus.attack_range = masterUnitStatus.attack_range;
+            tmpUnitStatus.moving_speed = masterUnitStatus.moving_speed;
+            tmpUnitStatus.firing_range = masterUnitStatus.firing_range;
+            tmpUnitStatus.cool_time = masterUnitStatus.cool_time;
+            tmpUnitStatus.count = masterUnitStatus.count;
             m_UnitStatusCPUList.Add(tmpUnitStatus);
         }
         // 敵のステータス表示

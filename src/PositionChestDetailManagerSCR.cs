@@ -66,13 +66,13 @@ public class PositionChestDetailManagerSCR : MonoBehaviour {
 	public void _SetTreasureChestDetail(int posID, bool isAnyOpen, bool isOpen){
 		this.m_ObjBack.SetActive (true);
 		this.m_PosID = posID;
-		int positionID = 0;
+		int chestIndex = 0;
 		for (int id = 0; id < SingletonMonoBehaviour<TreasureChestUsersDataSCR>.Instance.m_TreasureChestUsersDataList.Count; id++) {
 			if (SingletonMonoBehaviour<TreasureChestUsersDataSCR>.Instance.m_TreasureChestUsersDataList [id].treasure_chest_position == this.m_PosID) {
-				positionID = SingletonMonoBehaviour<TreasureChestUsersDataSCR>.Instance.m_TreasureChestUsersDataList [id].treasure_chest_id-1;
+				chestIndex = SingletonMonoBehaviour<TreasureChestUsersDataSCR>.Instance.m_TreasureChestUsersDataList [id].treasure_chest_id-1;
 			}
 		}
-		this.m_Type = int.Parse (SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [positionID].type);
+		this.m_Type = int.Parse (SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [chestIndex].type);
 		this.m_AnimatorTreasureChestImage.SetInteger ("ID", this.m_Type);
 		int stageID = 0;
 		for (int id = 0; id < SingletonMonoBehaviour<TreasureChestUsersDataSCR>.Instance.m_TreasureChestUsersDataList.Count; id++) {
@@ -81,10 +81,10 @@ public class PositionChestDetailManagerSCR : MonoBehaviour {
 			}
 		}
 		this.m_TextArena.text = this.m_StageText[SingletonMonoBehaviour<APIManagerSCR>.Instance.m_LanguageID] + " " + SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [stageID].arena_level.ToString();
-		this.m_TextName.text = SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [positionID].name;
-		this.m_TextGold.text = SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [positionID].discharge_gold_min.ToString() + "-" + SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [positionID].discharge_gold_max.ToString();
-		this.m_TextCardNum.text = "x" + SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [positionID].discharge_number.ToString();
-		this.m_OpenNeedTime = SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [positionID].open_need_time;
+		this.m_TextName.text = SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [chestIndex].name;
+		this.m_TextGold.text = SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [chestIndex].discharge_gold_min.ToString() + "-" + SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [chestIndex].discharge_gold_max.ToString();
+		this.m_TextCardNum.text = "x" + SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [chestIndex].discharge_number.ToString();
+		this.m_OpenNeedTime = SingletonMonoBehaviour<TreasureChestMasterDataSCR>.Instance.m_TreasureChestMasterDataList [chestIndex].open_need_time;
 
 		//開いている宝箱の詳細かどうか
 		if (isOpen) {
